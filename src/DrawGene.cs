@@ -180,15 +180,13 @@ namespace WindowsFormsApplication1
             SolidBrush myBrush = new SolidBrush(Color.Black);
             iNumberGeneBarsInRange = genes.Count;
             //Scroll to beginning if less gene bars in range than can be displayed
-            if (iNumberGenesInRange <= iNumberOfGeneBarsToDisplay)
+            if (iNumberGeneBarsInRange <= iNumberOfGeneBarsToDisplay)
                 iStartGene = 0;
-            if (iNumberGenesInRange < iStartGene)
-                iStartGene = iNumberGenesInRange;            
+            if (iNumberGeneBarsInRange < iStartGene)
+                iStartGene = iNumberGeneBarsInRange;            
             int iNumberOfGeneBarsToDraw = Math.Min(iStartGene + iNumberOfGeneBarsToDisplay, iNumberGeneBarsInRange);
             for (int i = iStartGene; i < iNumberOfGeneBarsToDraw; i++) {
-                // The bar index i counts over all bars, while the range count and limit come from
-                // bars overlapping the visible range.
-                List<GeneData> genesList = mGeneBarList.GetGeneBar(i).GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
+                List<GeneData> genesList = genes[i].GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
                 
 
                 foreach (GeneData geneRec in genesList) {

@@ -44,9 +44,8 @@ namespace WindowsFormsApplication1
         {
             foreach (GeneData gene in GeneList)
             {
-                // Only the search name is upper-cased, so a stored name with lower-case letters
-                // never matches; the first match wins.
-                if (gene.sName == name.ToUpper())
+                // Case is ignored on both sides, as in SNPList.FindSNPbyName; the first match wins.
+                if (string.Equals(gene.sName, name, StringComparison.OrdinalIgnoreCase))
                     return gene;
             }
             return null;

@@ -516,8 +516,8 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// Builds a cmd.exe command line from the current selections, starts the run, and clears
-        /// stale output files so the completion check sees only new results.
+        /// Builds a cmd.exe command line from the current selections, clears stale output files so
+        /// the completion check sees only new results, and starts the run.
         /// </summary>
         private void btnRunGEDIADMX_Click(object sender, EventArgs e)
         {
@@ -569,6 +569,18 @@ namespace WindowsFormsApplication1
                     sArgument = sArgument + " -excl_SNP " + QuoteArgument(sExclSNPFile);
                 }
                 
+                // Previous outputs are removed so that an .ANC present after exit must come from
+                // this run, so they go before it starts. File.Delete does nothing when the file is
+                // absent. EDC/MDR/IMP files are removed only when that option is on, since only
+                // then will they be rewritten.
+                File.Delete(sANCFile);
+                if (bEDCSelected)
+                    File.Delete(sEDCFile);
+                if (bMDRSelected)
+                    File.Delete(sMDRFile);
+                if (bIMPSelected)
+                    File.Delete(sIMPFile);
+
                 gedi_AdmxProcess = Process.Start("CMD.exe", sArgument);
                 
                 // Process handle kept so checkGEDI_ADMXProcess can poll HasExited from the loop
@@ -578,17 +590,6 @@ namespace WindowsFormsApplication1
                 bRunningGEDI_ADMX = true;
                 lblGEDIADMX_Wait.Visible = true;
                 btnRunGEDIADMX.Visible = false;
-
-                // Previous outputs are removed so that an .ANC present after exit must come from
-                // this run. File.Delete does nothing when the file is absent. EDC/MDR/IMP files
-                // are removed only when that option is on, since only then will they be rewritten.
-                File.Delete(sANCFile);
-                if (bEDCSelected)
-                    File.Delete(sEDCFile);
-                if (bMDRSelected)
-                    File.Delete(sMDRFile);
-                if (bIMPSelected)
-                    File.Delete(sIMPFile);
 
 
                 // A fresh stopwatch for each run. checkGEDI_ADMXProcess reads it only while
