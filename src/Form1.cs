@@ -107,6 +107,7 @@ namespace WindowsFormsApplication1
             }
             else
                 mDrawGene.DrawBar(this);
+            // The legend: each ancestry name beside its colour.
             for (int k = 0; k <= mTransitionList.iMaxIndex; k++)
             {
                 e.Graphics.FillRectangle(mColors.GetSolidBrush(k), 100 + k * 110, 42, 12, 12);
