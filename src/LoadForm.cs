@@ -569,10 +569,10 @@ namespace WindowsFormsApplication1
                     sArgument = sArgument + " -excl_SNP " + QuoteArgument(sExclSNPFile);
                 }
                 
-                // Previous outputs are removed so that an .ANC present after exit must come from
-                // this run, so they go before it starts. File.Delete does nothing when the file is
-                // absent. EDC/MDR/IMP files are removed only when that option is on, since only
-                // then will they be rewritten.
+                // Previous outputs are removed before the run starts, so that an .ANC present after
+                // exit must come from this run. File.Delete does nothing when the file is absent.
+                // EDC/MDR/IMP files are removed only when that option is on, since only then will
+                // they be rewritten.
                 File.Delete(sANCFile);
                 if (bEDCSelected)
                     File.Delete(sEDCFile);

@@ -25,6 +25,15 @@ namespace WindowsFormsApplication1
             return viewer;
         }
 
+        /// <summary>
+        /// Types an entry in the search box and presses Find.
+        /// </summary>
+        static void Find(Form1 viewer, string entry)
+        {
+            Ui.Get<TextBox>(viewer, "textBoxFind").Text = entry;
+            Ui.Click(viewer, "buttonFind");
+        }
+
         static Color ScreenColor(Form1 viewer, int x, int y)
         {
             using (Bitmap shot = new Bitmap(1, 1))
@@ -200,8 +209,7 @@ namespace WindowsFormsApplication1
             {
                 Form1 viewer = ShowSample();
                 ScaleData scale = Ui.Get<ScaleData>(viewer, "mScale");
-                Ui.Get<TextBox>(viewer, "textBoxFind").Text = "C1orf159";
-                Ui.Click(viewer, "buttonFind");
+                Find(viewer, "C1orf159");
                 Assert.InRange(scale.GetXPixelLocation(7600000), scale.PixelBegin - 1, scale.PixelBegin + 1);
                 Assert.InRange(scale.GetXPixelLocation(8300000), scale.PixelEnd - 1, scale.PixelEnd + 1);
             });
@@ -215,8 +223,7 @@ namespace WindowsFormsApplication1
                 Form1 viewer = ShowSample();
                 ScaleData scale = Ui.Get<ScaleData>(viewer, "mScale");
                 LinkLabel mark = Ui.Get<LinkLabel>(viewer, "linkLabelSNP");
-                Ui.Get<TextBox>(viewer, "textBoxFind").Text = "RS1014";
-                Ui.Click(viewer, "buttonFind");
+                Find(viewer, "RS1014");
                 Assert.InRange(scale.GetBaseFromXPixel((scale.PixelBegin + scale.PixelEnd) / 2), 8649900, 8650100);
                 Assert.True(mark.Visible);
                 Assert.Equal("rs1014", mark.Text);
@@ -233,13 +240,10 @@ namespace WindowsFormsApplication1
             {
                 Form1 viewer = ShowSample();
                 ScaleData scale = Ui.Get<ScaleData>(viewer, "mScale");
-                TextBox find = Ui.Get<TextBox>(viewer, "textBoxFind");
-                find.Text = "7000000";
-                Ui.Click(viewer, "buttonFind");
+                Find(viewer, "7000000");
                 int start = scale.BasePositionStart;
                 Assert.InRange(start + (scale.BasePositionEnd - start) / 2, 6999999, 7000001);
-                find.Text = "GENEQ";
-                Ui.Click(viewer, "buttonFind");
+                Find(viewer, "GENEQ");
                 Assert.True(Ui.Said("GENEQ was not found."));
                 Assert.Equal(start, scale.BasePositionStart);
             });
@@ -252,8 +256,7 @@ namespace WindowsFormsApplication1
             {
                 Form1 viewer = ShowSample();
                 ScaleData scale = Ui.Get<ScaleData>(viewer, "mScale");
-                Ui.Get<TextBox>(viewer, "textBoxFind").Text = "8300000";
-                Ui.Click(viewer, "buttonFind");
+                Find(viewer, "8300000");
                 for (int i = 0; i < 4; i++)
                     Ui.Click(viewer, "buttonZoomIn");
                 LinkLabel label = viewer.Controls.OfType<LinkLabel>().Single(l => l.Visible && l.Text == "GENED");
