@@ -153,10 +153,15 @@ namespace WindowsFormsApplication1
                         Rectangle myRect_down = RectHelper.MakeRectangle(xStart, xEnd, ycoord, -iIntronPixelHeight);
                         g.FillRectangle(colorA, myRect_up);
                         g.FillRectangle(colorB, myRect_down);
+                        colorA.Dispose();
+                        colorB.Dispose();
                     }
                 }
                 ycoord = ycoord + iPixelsBetweenGenes;
+                newFont.Dispose();
+                myBrush.Dispose();
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -238,6 +243,8 @@ namespace WindowsFormsApplication1
                             myRect_down = RectHelper.MakeRectangle(xStart, xEnd, ycoord, -iIntronPixelHeight);
                             g.FillRectangle(color0, myRect_up);
                             g.FillRectangle(color1, myRect_down);
+                            color0.Dispose();
+                            color1.Dispose();
                         }
                     }
                     // Labels are only placed at or above this bases-per-pixel scale.
@@ -274,6 +281,9 @@ namespace WindowsFormsApplication1
                 }
                 ycoord = ycoord + iPixelsBetweenGenes;
             }
+            newFont.Dispose();
+            myBrush.Dispose();
+            g.Dispose();
         }
 
     }

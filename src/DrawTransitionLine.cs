@@ -51,6 +51,7 @@ namespace WindowsFormsApplication1
                 g.FillRectangle(colorUp, myRectUp);
                 g.FillRectangle(colorDown, myRectDown);
             }
+            g.Dispose();
 
         }
     }

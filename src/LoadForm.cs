@@ -88,9 +88,9 @@ namespace WindowsFormsApplication1
             gedi_AdmxProcess=null;
             bRunningGEDI_ADMX = false;
 
-            // Polls once a second on a separate thread until Program.loadRunning turns false. Each
-            // pass refreshes the result-file buttons and the run status, so those controls change
-            // without any user action.
+            // Polls once a second on a separate thread until Program.loadRunning turns false or the
+            // form is disposed. Each pass refreshes the result-file buttons and the run status on
+            // the form's own thread, so those controls change without any user action.
             Thread threadCheckAndEnableLoop = new Thread(checkAndEnableLoop);
             threadCheckAndEnableLoop.Start();
 
@@ -583,8 +583,8 @@ namespace WindowsFormsApplication1
 
                 gedi_AdmxProcess = Process.Start("CMD.exe", sArgument);
                 
-                // Process handle kept so checkGEDI_ADMXProcess can poll HasExited from the loop
-                // thread.
+                // Process handle kept so checkGEDI_ADMXProcess can poll HasExited on each pass of
+                // the loop.
                 gedi_AdmxProcess.EnableRaisingEvents = true;
 
                 bRunningGEDI_ADMX = true;
@@ -756,7 +756,8 @@ namespace WindowsFormsApplication1
             }
             else
             {
-                // Cancelling the dialog hides the flanking controls.
+                // Cancelling the dialog hides the flanking controls and drops the IMP option.
+                bIMPSelected = false;
                 lblFlanking.Enabled = false;
                 lblFlanking.Visible = false;
                 cboFlanking.Enabled = false;
@@ -871,10 +872,12 @@ namespace WindowsFormsApplication1
 
         private void checkAndEnableLoop()
         {
-            while (Program.loadRunning)
+            while (Program.loadRunning && !IsDisposed)
             {
-                checkAndEnableFiles();
-                checkGEDI_ADMXProcess();   
+                // The checks touch the controls, so they run on the form's thread; while the form
+                // has no window, they wait for a pass when it has one again.
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(delegate { checkAndEnableFiles(); checkGEDI_ADMXProcess(); }));
                 Thread.Sleep(1000);
             }            
         }
@@ -883,8 +886,8 @@ namespace WindowsFormsApplication1
             {
                 if (gedi_AdmxProcess.HasExited)
                 {                    
-                    // Cleared before the message box. MessageBox.Show blocks the polling thread
-                    // until dismissed, and the cleared flag ensures the finished run is reported
+                    // Cleared before the message box. Later passes run while MessageBox.Show waits
+                    // to be dismissed, and the cleared flag ensures the finished run is reported
                     // only once.
                     bRunningGEDI_ADMX = false;
                     gedi_AdmxProcess.Close();

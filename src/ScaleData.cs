@@ -126,9 +126,13 @@ namespace WindowsFormsApplication1
         //called whenever trying to change values, called often so that we don't try to display non-existant sections of chromosone
         public void ValidateBaseStartEnd()
         {
-            // Running past MaxBase jumps the view back to base 0; the second check then rebuilds
-            // the end from the start, so order matters.
-            if (BasePositionEnd > MaxBase) BasePositionStart = 0;
+            // Running past MaxBase jumps the view back to base 0, with the end rebuilt from the
+            // start at the same zoom.
+            if (BasePositionEnd > MaxBase)
+            {
+                BasePositionStart = 0;
+                BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / BasesPerPixel);
+            }
             if (BasePositionStart < 0) ChangeBasePositionStart(0);
         }
     }

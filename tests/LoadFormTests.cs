@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -70,8 +71,12 @@ namespace WindowsFormsApplication1
                 LoadForm load = ShowLoadForm(folder);
                 Button view = Ui.Get<Button>(load, "btnViewANC");
                 Assert.False(view.Enabled);
+                // The polling turns the button on from the form's own thread.
+                int turnedOnBy = 0;
+                view.EnabledChanged += (s, e) => turnedOnBy = Thread.CurrentThread.ManagedThreadId;
                 File.Copy("chr1.genesample.ANC", "chr1.sample.ANC");
                 Assert.True(Ui.WaitFor(() => view.Enabled));
+                Assert.Equal(Thread.CurrentThread.ManagedThreadId, turnedOnBy);
                 Ui.Click(load, "btnViewANC");
                 Assert.True(Ui.WaitFor(() => File.Exists("viewed.txt")));
                 Assert.Equal("chr1.sample.ANC\n", File.ReadAllText("viewed.txt"));

@@ -246,6 +246,10 @@ namespace WindowsFormsApplication1
                 Find(viewer, "GENEQ");
                 Assert.True(Ui.Said("GENEQ was not found."));
                 Assert.Equal(start, scale.BasePositionStart);
+                // Past the chromosome's end the view goes back to base 0 at the same zoom.
+                Find(viewer, "246900000");
+                Assert.Equal(0, scale.BasePositionStart);
+                Assert.InRange(scale.GetXPixelLocation(scale.BasePositionEnd), scale.PixelEnd - 1, scale.PixelEnd + 1);
             });
         }
 
