@@ -127,7 +127,8 @@ namespace WindowsFormsApplication1
         public void ValidateBaseStartEnd()
         {
             // Running past MaxBase jumps the view back to base 0, with the end rebuilt from the
-            // start at the same zoom.
+            // start at the same zoom. ChangeBasePositionStart would do the same but call back here,
+            // without end once the view is wider than the chromosome.
             if (BasePositionEnd > MaxBase)
             {
                 BasePositionStart = 0;
