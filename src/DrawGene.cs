@@ -247,8 +247,8 @@ namespace WindowsFormsApplication1
                             color1.Dispose();
                         }
                     }
-                    // Labels are only placed at or above this bases-per-pixel scale.
-                    if (mScale.BasesPerPixel >= .001) {
+                    // Labels are only placed at or above this pixels-per-base scale.
+                    if (mScale.PixelsPerBase >= .001) {
                         // Places the label about 10 pixels per character left of the gene start,
                         // and never further left than the same offset from PixelBegin.
                         int xPosit = Math.Max(mScale.GetXPixelLocation(geneRec.iStart_pos)-geneRec.sName.Length*10,mScale.PixelBegin-geneRec.sName.Length*10);

@@ -132,13 +132,13 @@ namespace WindowsFormsApplication1
 
         private void buttonZoomIn_Click(object sender, EventArgs e)
         {
-            mScale.ChangeZoom(Math.Min(mScale.BasesPerPixel * 2, mScale.MaxZoom));
+            mScale.ChangeZoom(Math.Min(mScale.PixelsPerBase * 2, mScale.MaxZoom));
             Invalidate();
         }
 
         private void buttonZoomOut_Click(object sender, EventArgs e)
         {
-            mScale.ChangeZoom(mScale.BasesPerPixel / 2);
+            mScale.ChangeZoom(mScale.PixelsPerBase / 2);
             Invalidate();
         }
 

@@ -3,8 +3,8 @@ using System.Linq;
 namespace WindowsFormsApplication1
 {
     /// <summary>
-    /// Maps base positions to x pixels and back; BasesPerPixel is used as a scale factor, so a
-    /// larger value means more pixels per base.
+    /// Maps base positions to x pixels and back; PixelsPerBase is the zoom, so a larger value
+    /// means more pixels per base.
     /// </summary>
     class ScaleData
     {
@@ -13,7 +13,7 @@ namespace WindowsFormsApplication1
         
         private int _BasePositionStart; //returns first base you're looking at, changes with mouse press
         private int _BasePositionEnd; //returns last base you're looking at
-        private float _BasesPerPixel; //  quantifies how zoomed in we are
+        private float _PixelsPerBase; //  quantifies how zoomed in we are
         private int _PixelBegin; //position of first base we're looking at on the screen
         private int _PixelEnd; //position of last base we're lookign at on the screen
         
@@ -26,7 +26,7 @@ namespace WindowsFormsApplication1
         //getters for local variables
         public int BasePositionStart { get { return _BasePositionStart; } set { _BasePositionStart = value;} }
         public int  BasePositionEnd { get { return _BasePositionEnd; } set { _BasePositionEnd = value; } }
-        public float BasesPerPixel { get { return _BasesPerPixel; } set { _BasesPerPixel = value; } }
+        public float PixelsPerBase { get { return _PixelsPerBase; } set { _PixelsPerBase = value; } }
         public int PixelBegin { get { return _PixelBegin; } set { _PixelBegin = value; } }
         public int PixelEnd { get { return _PixelEnd; } set { _PixelEnd = value; } }
         public int PixelBorderLeft { get { return _PixelBorderLeft; } set { _PixelBorderLeft = value; } }
@@ -48,9 +48,9 @@ namespace WindowsFormsApplication1
             PixelBorderDown = 110;
             // 5 / 64000 gives 520 pixels across 6,656,000 bases, so the first view ends at base
             // 11,933,900.
-            BasesPerPixel = (float)(5 / 64000.0);
+            PixelsPerBase = (float)(5 / 64000.0);
             BasePositionStart = 5277900;
-            BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / BasesPerPixel);
+            BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / PixelsPerBase);
             MaxBase = 247000000;
         }
 
@@ -61,7 +61,7 @@ namespace WindowsFormsApplication1
             BasePositionStart = new_start;
 
             //end base position is start position + size of our pixel region divided by the zoom factor
-            BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / BasesPerPixel);
+            BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / PixelsPerBase);
 
             //update things so we don't go where we don't want to go
             ValidateBaseStartEnd();
@@ -73,8 +73,8 @@ namespace WindowsFormsApplication1
             // BaseRange is half the track width in pixels; dividing by the scale gives half the
             // visible span in bases.
             int BaseRange = (PixelEnd - PixelBegin) / 2;
-            BasePositionStart = new_center - (int)(BaseRange / BasesPerPixel);
-            BasePositionEnd = new_center + (int)(BaseRange / BasesPerPixel);
+            BasePositionStart = new_center - (int)(BaseRange / PixelsPerBase);
+            BasePositionEnd = new_center + (int)(BaseRange / PixelsPerBase);
             ValidateBaseStartEnd();
         }
 
@@ -88,11 +88,11 @@ namespace WindowsFormsApplication1
             int OldCenter = BasePositionStart + (BasePositionEnd - BasePositionStart) / 2;
 
             //give it a new zoom
-            BasesPerPixel = new_zoom;
+            PixelsPerBase = new_zoom;
 
             //give it the new boundaries
-            BasePositionStart = OldCenter - (int)(BaseRange / BasesPerPixel);
-            BasePositionEnd = OldCenter + (int)(BaseRange / BasesPerPixel);
+            BasePositionStart = OldCenter - (int)(BaseRange / PixelsPerBase);
+            BasePositionEnd = OldCenter + (int)(BaseRange / PixelsPerBase);
 
             ValidateBaseStartEnd();
         }
@@ -102,7 +102,7 @@ namespace WindowsFormsApplication1
         {
             // The result may fall outside PixelBegin..PixelEnd for bases outside the view; the int
             // cast truncates toward zero.
-            int myPixel = PixelBegin + (int)((BasePosition - BasePositionStart) * BasesPerPixel);
+            int myPixel = PixelBegin + (int)((BasePosition - BasePositionStart) * PixelsPerBase);
             return myPixel;
         }
 
@@ -110,7 +110,7 @@ namespace WindowsFormsApplication1
         public int GetBaseFromXPixel(int x_pixel)
         {
             // Inverse of GetXPixelLocation, so a round trip can be off by the truncation.
-            int myBase = BasePositionStart + (int)((x_pixel - PixelBegin) / BasesPerPixel);
+            int myBase = BasePositionStart + (int)((x_pixel - PixelBegin) / PixelsPerBase);
             return myBase;
         }
         
@@ -132,7 +132,7 @@ namespace WindowsFormsApplication1
             if (BasePositionEnd > MaxBase)
             {
                 BasePositionStart = 0;
-                BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / BasesPerPixel);
+                BasePositionEnd = BasePositionStart + (int)((PixelEnd - PixelBegin) / PixelsPerBase);
             }
             if (BasePositionStart < 0) ChangeBasePositionStart(0);
         }

@@ -107,14 +107,14 @@ namespace WindowsFormsApplication1
             {
                 Form1 viewer = Ui.ShowViewer();
                 ScaleData scale = Ui.Get<ScaleData>(viewer, "mScale");
-                float zoom = scale.BasesPerPixel;
+                float zoom = scale.PixelsPerBase;
                 Ui.Click(viewer, "buttonZoomIn");
-                Assert.Equal(zoom * 2, scale.BasesPerPixel);
+                Assert.Equal(zoom * 2, scale.PixelsPerBase);
                 Ui.Click(viewer, "buttonZoomOut");
-                Assert.Equal(zoom, scale.BasesPerPixel);
+                Assert.Equal(zoom, scale.PixelsPerBase);
                 scale.ChangeZoom(scale.MaxZoom * 0.75f);
                 Ui.Click(viewer, "buttonZoomIn");
-                Assert.Equal(scale.MaxZoom, scale.BasesPerPixel);
+                Assert.Equal(scale.MaxZoom, scale.PixelsPerBase);
             });
         }
 
@@ -193,7 +193,7 @@ namespace WindowsFormsApplication1
                 info.AncestryData.Add(new Ancestry_Entry { SNPEntry = new SNPData("rs1", 10, 'A', 'G') });
                 Form1 viewer = new Form1();
                 ScaleData scale = new ScaleData(viewer);
-                scale.BasesPerPixel = 520 / 50000f;
+                scale.PixelsPerBase = 520 / 50000f;
                 scale.ChangeBasePositionStart(450000);
                 DrawGene draw = new DrawGene(genome, new TransitionList(info), scale, new IndexToColorList(), 200, 8, 3, 30, 5, new List<LinkLabel>());
                 draw.DrawBar(viewer);
