@@ -180,10 +180,10 @@ namespace WindowsFormsApplication1
             int ycoord = iYStart;
             Rectangle myRect_up;
             Rectangle myRect_down;
-            List<GeneBar> genes = mGeneBarList.GetGeneBarsInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
+            List<GeneBar> geneBars = mGeneBarList.GetGeneBarsInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
             Font newFont = new Font("Arial", 10);
             SolidBrush myBrush = new SolidBrush(Color.Black);
-            iNumberGeneBarsInRange = genes.Count;
+            iNumberGeneBarsInRange = geneBars.Count;
             //Scroll to beginning if less gene bars in range than can be displayed
             if (iNumberGeneBarsInRange <= iNumberOfGeneBarsToDisplay)
                 iStartGene = 0;
@@ -191,7 +191,7 @@ namespace WindowsFormsApplication1
                 iStartGene = iNumberGeneBarsInRange;            
             int iNumberOfGeneBarsToDraw = Math.Min(iStartGene + iNumberOfGeneBarsToDisplay, iNumberGeneBarsInRange);
             for (int i = iStartGene; i < iNumberOfGeneBarsToDraw; i++) {
-                List<GeneData> genesList = genes[i].GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
+                List<GeneData> genesList = geneBars[i].GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
                 
 
                 foreach (GeneData geneRec in genesList) {

@@ -25,9 +25,9 @@ namespace WindowsFormsApplication1
             IEnumerable<GeneBar> geneBarsInRange = lGeneBarList.Where(myGeneBar => myGeneBar.iEndBase > start_base && myGeneBar.iStartBase < end_base);
             List<GeneBar> testRange = new List<GeneBar>(geneBarsInRange);
             List<GeneBar> toReturn = new List<GeneBar>();
-            foreach (GeneBar gene in testRange) {
-                if (gene.GetGenesInRange(start_base, end_base).Count != 0)
-                    toReturn.Add(gene);
+            foreach (GeneBar bar in testRange) {
+                if (bar.GetGenesInRange(start_base, end_base).Count != 0)
+                    toReturn.Add(bar);
             }
             return toReturn;
         }

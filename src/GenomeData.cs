@@ -73,8 +73,7 @@ namespace WindowsFormsApplication1
                     {
                         List<GeneRegionData> myExons = new List<GeneRegionData>();
                         string myName = strList[2];
-                        // The gene's id is parsed from column 3.
-                        int myStart = int.Parse(strList[3]);
+                        int myId = int.Parse(strList[3]);
                         string myCCDSNum = strList[4];
                         StrandDirection myStrand;
                         if (strList[6] == "+") myStrand = StrandDirection.Forward;
@@ -95,7 +94,7 @@ namespace WindowsFormsApplication1
                             myExons.Add(newExon);
                         }
                         
-                        GeneData newGene = new GeneData(myName, myStart, myStrand, myStartBase, myEndBase, myExons, myCCDSNum);
+                        GeneData newGene = new GeneData(myName, myId, myStrand, myStartBase, myEndBase, myExons, myCCDSNum);
 
                         GeneList.Add(newGene);
 
@@ -109,11 +108,11 @@ namespace WindowsFormsApplication1
             }
 
             //set lists to be in right order
-            IOrderedEnumerable<GeneData> sortedGeneList = GeneList.OrderBy(genome => genome.iStart_pos);
+            IOrderedEnumerable<GeneData> sortedGeneList = GeneList.OrderBy(gene => gene.iStart_pos);
             GeneList = new List<GeneData>(sortedGeneList);
-            IOrderedEnumerable<GeneData> sortedForwardStrand = ForwardStrand.OrderBy(genome => genome.iStart_pos);
+            IOrderedEnumerable<GeneData> sortedForwardStrand = ForwardStrand.OrderBy(gene => gene.iStart_pos);
             ForwardStrand = new List<GeneData>(sortedForwardStrand);
-            IOrderedEnumerable<GeneData> sortedBackwardStrand = BackwardStrand.OrderBy(genome => genome.iStart_pos);
+            IOrderedEnumerable<GeneData> sortedBackwardStrand = BackwardStrand.OrderBy(gene => gene.iStart_pos);
             BackwardStrand = new List<GeneData>(sortedBackwardStrand);
         }
 

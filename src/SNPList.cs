@@ -74,8 +74,8 @@ namespace WindowsFormsApplication1
 
         public List<SNPData> GetSNPsInRange(int start_base, int end_base) {
             // Strict bounds: a marker exactly at start_base or end_base is excluded.
-            IEnumerable<SNPData> genesInRange = lSNPs.Where(mySNP => mySNP.iPosition > start_base && mySNP.iPosition < end_base);
-            return new List<SNPData>(genesInRange);
+            IEnumerable<SNPData> snpsInRange = lSNPs.Where(mySNP => mySNP.iPosition > start_base && mySNP.iPosition < end_base);
+            return new List<SNPData>(snpsInRange);
         }
 
         //Case insensitive. Returns null if snp not found
