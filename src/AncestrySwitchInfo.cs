@@ -204,12 +204,11 @@ namespace WindowsFormsApplication1
                 while ((str = sr.ReadLine()) != null)
                 {
                     // Split the line by tabs.
-                    string[] arrs = str.ToString().Split('\t');
+                    string[] arrs = str.Split('\t');
                     // A line with no tab still gives a single element, so lines of any shape can
                     // be read this far. For a recognised key, reading arrs[1] needs a tab followed
                     // by a value.
-                    string lx = arrs[0];
-                    switch (lx)
+                    switch (arrs[0])
                     {
                         case "CHRNum":
                             // Get the chromosone number.
@@ -432,7 +431,7 @@ namespace WindowsFormsApplication1
                 while ((str = sr.ReadLine()) != null)
                 {
                     // Split the line by tabs.
-                    string[] arrs = str.ToString().Split('\t');
+                    string[] arrs = str.Split('\t');
 
                     // There should be four arguments on this line.
                     if (arrs.Length != 4)
@@ -489,7 +488,7 @@ namespace WindowsFormsApplication1
                 while ((str = sr.ReadLine()) != null)
                 {
                     // Split the line by tabs.
-                    string[] arrs = str.ToString().Split('\t');
+                    string[] arrs = str.Split('\t');
 
                     // Get the first subject.
                     if (!gotfirst)

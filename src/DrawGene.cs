@@ -56,15 +56,11 @@ namespace WindowsFormsApplication1
         }
 
         public int NumberOfGenesInRegion() {
-            List<GeneData> genes;
-            genes = mGenomeData.GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
-            return genes.Count;
+            return mGenomeData.GetGenesInRange(mScale.BasePositionStart, mScale.BasePositionEnd).Count;
         }
 
         public int NumberOfGeneBarsInRegion() {
-            List<GeneBar> genesList;
-            genesList = mGeneBarList.GetGeneBarsInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
-            return genesList.Count;
+            return mGeneBarList.GetGeneBarsInRange(mScale.BasePositionStart, mScale.BasePositionEnd).Count;
         }
 
         /// <summary>
@@ -91,7 +87,7 @@ namespace WindowsFormsApplication1
                 SolidBrush myBrush = new SolidBrush(Color.Black);
                 // The name is drawn 8 pixels above the row centre so it sits roughly level with
                 // the exon band.
-                g.DrawString(genes[j].sName, newFont, myBrush, (float)0f, ((float)ycoord) - 8);
+                g.DrawString(genes[j].sName, newFont, myBrush, 0f, ycoord - 8);
                 List<GeneRegionData> exons = genes[j].GetExonsInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
                 List<GeneRegionData> introns = genes[j].GetIntronsInRange(mScale.BasePositionStart, mScale.BasePositionEnd);
                 foreach (GeneRegionData regionRec in exons) {

@@ -23,9 +23,8 @@ namespace WindowsFormsApplication1
         /// </summary>
         public List<GeneBar> GetGeneBarsInRange(int start_base, int end_base) {
             IEnumerable<GeneBar> geneBarsInRange = lGeneBarList.Where(myGeneBar => myGeneBar.iEndBase > start_base && myGeneBar.iStartBase < end_base);
-            List<GeneBar> testRange = new List<GeneBar>(geneBarsInRange);
             List<GeneBar> toReturn = new List<GeneBar>();
-            foreach (GeneBar bar in testRange) {
+            foreach (GeneBar bar in geneBarsInRange) {
                 if (bar.GetGenesInRange(start_base, end_base).Count != 0)
                     toReturn.Add(bar);
             }

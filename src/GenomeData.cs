@@ -65,7 +65,7 @@ namespace WindowsFormsApplication1
                 //read a row in, if it is null we're done
                 while ((text = sr.ReadLine()) != null)
                 {
-                    string[] strList = text.ToString().Split('\t');
+                    string[] strList = text.Split('\t');
                     
                     //0 is chromosone, 2 is name, 3 is id, 4 is CCDSNum, 5 is public/private key, 6 is strand, 7 is start base
                     // 8 is end base, 9 is the exon start-end ranges

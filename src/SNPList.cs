@@ -51,7 +51,7 @@ namespace WindowsFormsApplication1
                 while ((line = file.ReadLine()) != null) {
                     // A blank line splits into one field and throws, so the file must have no
                     // empty lines, including a trailing one after the last newline.
-                    fields = line.ToString().Split('\t');
+                    fields = line.Split('\t');
                     if (fields.Length != 4)
                         throw new ArgumentException("4 arguments were not found on this line!");
                     name = fields[0];

@@ -102,16 +102,14 @@ namespace WindowsFormsApplication1
         {
             // The result may fall outside PixelBegin..PixelEnd for bases outside the view; the int
             // cast truncates toward zero.
-            int myPixel = PixelBegin + (int)((BasePosition - BasePositionStart) * PixelsPerBase);
-            return myPixel;
+            return PixelBegin + (int)((BasePosition - BasePositionStart) * PixelsPerBase);
         }
 
         //get base location from a pixel position
         public int GetBaseFromXPixel(int x_pixel)
         {
             // Inverse of GetXPixelLocation, so a round trip can be off by the truncation.
-            int myBase = BasePositionStart + (int)((x_pixel - PixelBegin) / PixelsPerBase);
-            return myBase;
+            return BasePositionStart + (int)((x_pixel - PixelBegin) / PixelsPerBase);
         }
         
         //update when the user changes the screen size
