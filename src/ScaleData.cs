@@ -43,7 +43,7 @@ namespace WindowsFormsApplication1
             PixelEnd = 620;
             // The right border is stored as a distance from the form's right edge so
             // ChangeScreenSize can keep it when the window resizes.
-            PixelBorderRight = myForm1.Width - 620;
+            PixelBorderRight = myForm1.Width - PixelEnd;
             PixelBorderUp = 90;
             PixelBorderDown = 110;
             // 5 / 64000 gives 520 pixels across 6,656,000 bases, so the first view ends at base
